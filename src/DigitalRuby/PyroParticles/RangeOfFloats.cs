@@ -1,0 +1,21 @@
+using System;
+
+namespace DigitalRuby.PyroParticles
+{
+	/// <summary>
+	/// Threadsafe read-only range of floats
+	/// </summary>
+	[Serializable]
+	public struct RangeOfFloats
+	{
+		/// <summary>
+		/// Minimum value
+		/// </summary>
+		public float Minimum;
+
+		/// <summary>
+		/// Maximum value
+		/// </summary>
+		public float Maximum;
+	}
+}

@@ -574,12 +574,15 @@ public class TrainGame : MonoBehaviour
 	{
 		if (gameType == GameType.CollectedItem)
 		{
+			BestScore.Instance.SaveRecords();
 		}
 		else if (gameType == GameType.LimitedFuel)
 		{
+			BestScore.Instance.SaveRecords();
 		}
 		else if (gameType == GameType.Checkpoints)
 		{
+			BestScore.Instance.SaveRecords();
 		}
 	}
 

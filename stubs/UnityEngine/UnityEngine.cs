@@ -54,7 +54,7 @@ namespace UnityEngine
 
 		public T AddComponent<T>() where T : Component, new()
 		{
-			var component = new T { gameObject = this };
+			var component = new T { gameObject = this, name = name };
 			components.Add(component);
 			return component;
 		}

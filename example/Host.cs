@@ -96,9 +96,10 @@ public class Host
 					GUI.clicked = line.Substring(line.IndexOf("click") + 5).Trim();
 					return "";
 				case "call":
-					var (script, method) = Member(words[1]);
-					var result = ((MethodInfo)method).Invoke(script, ((MethodInfo)method).GetParameters().Select(p => Value(words[2], p.ParameterType)).ToArray());
-					return ((MethodInfo)method).ReturnType == typeof(void) ? "" : result + "\n";
+					var (script, found) = Member(words[1]);
+					var method = (MethodInfo)found;
+					var result = method.Invoke(script, method.GetParameters().Select(p => Value(words[2], p.ParameterType)).ToArray());
+					return method.ReturnType == typeof(void) ? "" : result + "\n";
 				case "set":
 				case "get":
 					var (target, member) = Member(words[1]);

@@ -55,7 +55,7 @@ namespace UnityStandardAssets.CrossPlatformInput
                 }
 
                 //Up&Down
-                UpDown = KeyValue(DownKey, UpKey, UpDown, yUpDown, 1.5f, 0.01f);
+                UpDown = KeyValue(DownKey, UpKey, UpDown, ref yUpDown, 1.5f, 0.01f);
 
                 //UpDownSpin
                 UpDownTurn = CrossPlatformInputManager.GetAxis("Vertical");
@@ -67,7 +67,7 @@ namespace UnityStandardAssets.CrossPlatformInput
                 Yaw += LeftRightTurn * Time.fixedDeltaTime * 0.01f;
 
                 //LeftRightSpin
-                LeftRightSpin = KeyValue(LeftSpin, RightSpin, LeftRightSpin, yLeftRightSpin, 1.0f, 0.1f);
+                LeftRightSpin = KeyValue(LeftSpin, RightSpin, LeftRightSpin, ref yLeftRightSpin, 1.0f, 0.1f);
                 // Together with the smaller opposite step above, pitch changes by 0.99 × axis ×
                 // fixedDeltaTime. For example, full stick at a 0.02 s step gives 0.0198.
                 Pitch += UpDownTurn * Time.fixedDeltaTime;
@@ -121,7 +121,7 @@ namespace UnityStandardAssets.CrossPlatformInput
         /// Key A lowers the value and key B raises it, at _float per second. With neither key held,
         /// the value eases back to 0. The result is always within -1..1.
         /// </summary>
-        float KeyValue(KeyCode A, KeyCode B, float Value, float yValue, float _float, float SmoothTime)
+        float KeyValue(KeyCode A, KeyCode B, float Value, ref float yValue, float _float, float SmoothTime)
         {
             if (Input.GetKey(A))
             {

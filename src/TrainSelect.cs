@@ -37,7 +37,7 @@ public class TrainSelect : MonoBehaviour
         maxIndex = selectItems.Length - 1;
         selectItems[0].SetActive(true);
         startGame = false;
-        joysticIm.enabled = false; ;
+        joysticIm.enabled = false;
         LTA.color = forUI;
         jump.enabled = false;
         LTAtext.SetActive(false);
@@ -77,7 +77,6 @@ public class TrainSelect : MonoBehaviour
     {
         int iSec = (int)seconds % 60;
         int iMin = (int)seconds / 60;
-        float fsmth = seconds - (int)seconds;
         return string.Format("{0:0}:{1:00}", iMin, iSec);
     }
 

@@ -118,18 +118,18 @@ namespace UnityStandardAssets.CrossPlatformInput
         }
 
         /// <summary>
-        /// Key A lowers the value and key B raises it, at _float per second. With neither key held,
+        /// Key A lowers the value and key B raises it, at Speed per second. With neither key held,
         /// the value eases back to 0. The result is always within -1..1.
         /// </summary>
-        float KeyValue(KeyCode A, KeyCode B, float Value, ref float yValue, float _float, float SmoothTime)
+        float KeyValue(KeyCode A, KeyCode B, float Value, ref float yValue, float Speed, float SmoothTime)
         {
             if (Input.GetKey(A))
             {
-                Value += -Time.deltaTime * _float;
+                Value += -Time.deltaTime * Speed;
             }
             else if (Input.GetKey(B))
             {
-                Value += Time.deltaTime * _float;
+                Value += Time.deltaTime * Speed;
             }
             else
             {
@@ -147,7 +147,7 @@ namespace UnityStandardAssets.CrossPlatformInput
             {
                 // Hover level. For example, mass 1000 with gravity -9.81 and UpDownValue 20000
                 // gives 0.49. It takes effect only if it lies within the 0.1..1 clamp.
-                float I_FloatValue = Mathf.Abs(GetComponent<Rigidbody>().mass * Physics.gravity.y) / UpDownValue;
+                float hoverValue = Mathf.Abs(GetComponent<Rigidbody>().mass * Physics.gravity.y) / UpDownValue;
 
                 if (UpDown != 0.0f)
                 {
@@ -157,7 +157,7 @@ namespace UnityStandardAssets.CrossPlatformInput
                 }
                 else
                 {
-                    UpDownVelocity = Mathf.Lerp(UpDownVelocity, I_FloatValue, Time.deltaTime);
+                    UpDownVelocity = Mathf.Lerp(UpDownVelocity, hoverValue, Time.deltaTime);
                 }
             }
 

@@ -21,9 +21,9 @@ public class BestScore : MonoBehaviour
 
 	/// <summary>
 	/// The best is kept here, so a reset to 0 before SaveRecords does not lose it. Every caller
-	/// passes ScoreType.BestScore (0) as the type.
+	/// passes ScoreType.BestScore as the type.
 	/// </summary>
-	public void UpdateCurrentScore(int score, int type)
+	public void UpdateCurrentScore(int score, ScoreType type)
 	{
 		currentScore = score;
 

@@ -236,15 +236,15 @@ public class TrainGame : MonoBehaviour
 	{
 		if (gameType == GameType.CollectedItem) 
 		{
-			BestScore.Instance.UpdateCurrentScore(countPickUpItems, 0);
+			BestScore.Instance.UpdateCurrentScore(countPickUpItems, ScoreType.BestScore);
 		}
 		else if (gameType == GameType.LimitedFuel)
 		{
-			BestScore.Instance.UpdateCurrentScore((int)currentDistance, 0);
+			BestScore.Instance.UpdateCurrentScore((int)currentDistance, ScoreType.BestScore);
 		}
 		else if (gameType == GameType.Checkpoints)
 		{
-			BestScore.Instance.UpdateCurrentScore((int)timeInSeconds, 0);
+			BestScore.Instance.UpdateCurrentScore((int)timeInSeconds, ScoreType.BestScore);
 		}
 	}
 

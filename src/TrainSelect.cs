@@ -154,7 +154,7 @@ public class TrainSelect : MonoBehaviour
     {
         startGame = false;
         RewardedVideoController.Instance.AddCurrency(PlayerPrefs.GetInt("BestScore"));
-        BestScore.Instance.UpdateCurrentScore(0, 0);
+        BestScore.Instance.UpdateCurrentScore(0, ScoreType.BestScore);
         BestScore.Instance.SaveRecords();
         ShowEndGame();
         Time.timeScale = 0.0f;
